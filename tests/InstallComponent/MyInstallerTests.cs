@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
-using InstallComponent;
 using Microsoft.Win32;
 using Xunit;
 
@@ -46,7 +45,7 @@ namespace Components.Tests.InstallComponent
             // Mono 的 installutil.exe 与 mscorlib.dll 在同一目录
             string installutil = Path.Combine(Path.GetDirectoryName(typeof(object).Assembly.Location), "installutil.exe");
             // installutil 把以 / 开头的参数当作选项，所以在输出目录里以相对名称传入程序集
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + installutil + "\" " + option + "InstallComponent.dll");
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + installutil + "\" " + option + " InstallComponent.dll");
             info.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
             info.UseShellExecute = false;
             info.RedirectStandardOutput = true;
@@ -84,7 +83,7 @@ namespace Components.Tests.InstallComponent
             File.WriteAllText(Path.Combine(m_dir, "x.txt"), "x");
             File.WriteAllText(Path.Combine(m_dir, "a", "b", "y.txt"), "y");
 
-            installUtil("/u ");
+            installUtil("/u");
 
             Assert.False(Directory.Exists(m_dir));
         }
@@ -95,7 +94,7 @@ namespace Components.Tests.InstallComponent
             File.WriteAllText(m_dir + "x.txt", "x");
 
             installUtil("");
-            installUtil("/u ");
+            installUtil("/u");
 
             Assert.True(File.Exists(m_dir + "x.txt"));
         }
