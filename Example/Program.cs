@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Linq;
 using System.Windows;
 using Common;
 
@@ -19,7 +20,8 @@ namespace Example
             global.G_DataALL = new dataall { Oss_Url = global.G_ApiUrl };
             global.G_Licateall = new List<licateall>
             {
-                category("1", "语文教材", "101", "102", "103"),
+                //十二本：第一页十本，第二页两本
+                category("1", "语文教材", Enumerable.Range(101, 12).Select(n => n.ToString()).ToArray()),
                 category("2", "数学教材", "201", "202")
             };
             global.G_TabType = global.G_Licateall[0].ID;
@@ -29,16 +31,20 @@ namespace Example
         }
 
         /// <summary>
-        /// 一页书籍的分类，封面为替身 oss/cover/book.png
+        /// 书籍的分类，每页十本（Lib_Arr 一项一页），封面为替身 oss/cover/book.png
         /// </summary>
         private static licateall category(string id, string name, params string[] bookids)
         {
-            List<teachbookall> page = new List<teachbookall>();
-            foreach (string bookid in bookids)
+            List<List<teachbookall>> pages = new List<List<teachbookall>>();
+            for (int i = 0; i < bookids.Length; i++)
             {
-                page.Add(new teachbookall { ID = bookid, Lib_Name = name + bookid, Img_Url = "cover/", Img_Name = "book.png" });
+                if (i % 10 == 0)
+                {
+                    pages.Add(new List<teachbookall>());
+                }
+                pages[pages.Count - 1].Add(new teachbookall { ID = bookids[i], Lib_Name = name + bookids[i], Img_Url = "cover/", Img_Name = "book.png" });
             }
-            return new licateall { ID = id, LC_NAME = name, Lib_Arr = new List<List<teachbookall>> { page } };
+            return new licateall { ID = id, LC_NAME = name, Lib_Arr = pages };
         }
     }
 }
