@@ -37,6 +37,7 @@ namespace InstallComponent
             if (Path != null)
             {
                 string path = Path.GetValue("Path").ToString();
+                Path.Close();
                 // The stored Path value must end with a directory separator, because the script
                 // name is appended directly; for example, "C:\Course\" becomes
                 // "C:\Course\控件注册.bat".
@@ -52,6 +53,7 @@ namespace InstallComponent
             if (Path != null)
             {
                 string path = Path.GetValue("Path").ToString();
+                Path.Close();
                 DeleteFolder(path);
             }
         }
