@@ -618,12 +618,13 @@ namespace UCCourse
 
         private void pre_page_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            // Page 1 is the floor; the previous arrow does nothing there.
-            if (NowPage < 2)
+            // Page 1 is the floor; the previous arrow does nothing there, nor on a category without pages.
+            if (NowPage < 2 || this.m_teachinginfo.Lib_Arr == null || this.m_teachinginfo.Lib_Arr.Count == 0)
             {
                 return;
             }
-            NowPage--;
+            // A page restored beyond the category's last page steps back to that last page.
+            NowPage = Math.Min(NowPage - 1, this.m_teachinginfo.Lib_Arr.Count);
             setimage1source(Common.global.G_Type.ToString());
             setTeachingBookDefault();
             setTeachingBookResourceAndViseble(m_teachinginfo.Lib_Arr[NowPage - 1]);
@@ -1029,9 +1030,11 @@ namespace UCCourse
                     return string.Empty;
                 }
                 //创建WebClient对象
-                WebClient client = new WebClient();
-                //调用WebClient对象的方法DownloadFile指定更新文件的地址和下载到本地的文件路径
-                client.DownloadFile(url, saveName);
+                using (WebClient client = new WebClient())
+                {
+                    //调用WebClient对象的方法DownloadFile指定更新文件的地址和下载到本地的文件路径
+                    client.DownloadFile(url, saveName);
+                }
             }
             catch (Exception ex)
             {
