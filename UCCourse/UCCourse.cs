@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Common;
 using System.IO;
 using System.Net;
-using System.Windows.Media.Animation;
 
 namespace UCCourse
 {
@@ -104,7 +101,7 @@ namespace UCCourse
                 if (m_teachinginfo != null && m_teachinginfo.Lib_Arr != null)
                 { 
                     //总页码
-                    allpage = m_teachinginfo.Lib_Arr.Count();
+                    allpage = m_teachinginfo.Lib_Arr.Count;
                     setLiCaTeByType(Common.global.G_Licateall);
                     setimage1source(Common.global.G_TabType.ToString());
                     setTeachingBookDefault();
@@ -284,23 +281,20 @@ namespace UCCourse
             double el = 24.7;//首页书的位置
             double el2 = 25;//备课页面书的位置
 
-            bool length = (num == 1);
-            if (length)
+            if (num == 1)
             {
                 this.lb_book1.Visibility = Visibility.Visible;
                 this.lb_book2.Visibility = Visibility.Hidden;
                 this.lb_book3.Visibility = Visibility.Hidden;
                 this.lb_book4.Visibility = Visibility.Hidden;
-                length = (type == 0);
-                if (length)
+                if (type == 0)
                 {
                     //X=25:兀坐标不一致
                     bookLableSet(UCCourse.width, UCCourse.heigth, 41.5, el, this.lb_book1);
                 }
                 else
                 {
-                    length = (type == 1);
-                    if (length)
+                    if (type == 1)
                     {
                         //X=15，兀坐标一致
                         bookLableSet(UCCourse.width, UCCourse.heigth, 41.5, el2, this.lb_book1);
@@ -310,23 +304,20 @@ namespace UCCourse
             }
             else
             {
-                length = (num == 2);
-                if (length)
+                if (num == 2)
                 {
                     this.lb_book1.Visibility = Visibility.Visible;
                     this.lb_book2.Visibility = Visibility.Visible;
                     this.lb_book3.Visibility = Visibility.Hidden;
                     this.lb_book4.Visibility = Visibility.Hidden;
-                    length = (type == 0);
-                    if (length)
+                    if (type == 0)
                     {
                         bookLableSet(UCCourse.width, UCCourse.heigth, 34.5, el, this.lb_book1);
                         bookLableSet(UCCourse.width, UCCourse.heigth, 48.5, el, this.lb_book2);
                     }
                     else
                     {
-                        length = (type == 1);
-                        if (length)
+                        if (type == 1)
                         {
                             bookLableSet(UCCourse.width, UCCourse.heigth, 36, el2, this.lb_book1);
                             bookLableSet(UCCourse.width, UCCourse.heigth, 50, el2, this.lb_book2);
@@ -335,15 +326,13 @@ namespace UCCourse
                 }
                 else
                 {
-                    length = (num == 3);
-                    if (length)
+                    if (num == 3)
                     {
                         this.lb_book1.Visibility = Visibility.Visible;
                         this.lb_book2.Visibility = Visibility.Visible;
                         this.lb_book3.Visibility = Visibility.Visible;
                         this.lb_book4.Visibility = Visibility.Hidden;
-                        length = (type == 0);
-                        if (length)
+                        if (type == 0)
                         {
                             bookLableSet(UCCourse.width, UCCourse.heigth, 28, el, this.lb_book1);
                             bookLableSet(UCCourse.width, UCCourse.heigth, 42, el, this.lb_book2);
@@ -358,15 +347,13 @@ namespace UCCourse
                     }
                     else
                     {
-                        length = (num == 4);
-                        if (length)
+                        if (num == 4)
                         {
                             this.lb_book1.Visibility = Visibility.Visible;
                             this.lb_book2.Visibility = Visibility.Visible;
                             this.lb_book3.Visibility = Visibility.Visible;
                             this.lb_book4.Visibility = Visibility.Visible;
-                            length = (type == 0);
-                            if (length)
+                            if (type == 0)
                             {
                                 bookLableSet(UCCourse.width, UCCourse.heigth, 21.0, el, this.lb_book1);
                                 bookLableSet(UCCourse.width, UCCourse.heigth, 34.7, el, this.lb_book2);
@@ -992,10 +979,9 @@ namespace UCCourse
                 teachbookall book = booklist[i];
                 if (book != null)
                 {
-                    string url = string.Empty;
                     // The download address is the base URL, a slash, then Img_Url and Img_Name
                     // joined directly, so Img_Url must end with its own separator.
-                    url = basepath + "/" + book.Img_Url + book.Img_Name;
+                    string url = basepath + "/" + book.Img_Url + book.Img_Name;
                     // A cached file with the same name is reused and never refreshed, so a changed
                     // cover under the same name keeps showing the old image.
                     if (File.Exists(basePath + "\\bookimg\\" + book.Img_Name))
@@ -1012,7 +998,7 @@ namespace UCCourse
             // Empty url, name or folder returns an empty string without touching the disk.
             if (string.IsNullOrEmpty(url) || string.IsNullOrEmpty(saveName) || string.IsNullOrEmpty(savepath))
             {
-                return string.Empty; ;
+                return string.Empty;
             }
             // The cache folder is created on first use so DownloadFile does not fail on a missing
             // directory.
