@@ -574,15 +574,15 @@ namespace UCCourse
                 Top = py * (h - img.Height) / 256
             };
         }
-        public static void LablePageNumimgSet(double w, double h, double px, double py, Label img)
+        public static void LablePageNumimgSet(double w, double h, double px, double py, Label lb)
         {
-            img.Width = 34 * w / width_d;
-            img.Height = 42 * h / heigth_d;
-            img.FontSize = 20 * w / width_d;
-            img.Margin = new Thickness()
+            lb.Width = 34 * w / width_d;
+            lb.Height = 42 * h / heigth_d;
+            lb.FontSize = 20 * w / width_d;
+            lb.Margin = new Thickness()
             {
-                Left = px * (w - img.Width) / 128,
-                Top = py * (h - img.Height) / 256
+                Left = px * (w - lb.Width) / 128,
+                Top = py * (h - lb.Height) / 256
             };
         }
         #endregion
@@ -646,7 +646,7 @@ namespace UCCourse
             // Throws on a value that is not a whole number, since the string is converted before
             // any check.
             Common.global.G_Type = Convert.ToInt32(type);
-            ImageBrush imgBibn = new ImageBrush();
+            ImageBrush imgBrush = new ImageBrush();
             // The background image carries the tab shapes, so each tab count has its own image set
             // and the selected tab is drawn in white over it.
             if (Common.global.G_Licateall.Count == 4)
@@ -663,9 +663,9 @@ namespace UCCourse
                 if (type == Common.global.G_Licateall[1].ID)
                 {
                     if (m_type == 0)
-                        imgBibn.ImageSource = getImageSourceByString(@"img/首页4b.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/首页4b.png");
                     else
-                        imgBibn.ImageSource = getImageSourceByString(@"img/教案4b.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/教案4b.png");
                     System.Windows.Media.BrushConverter bc = new System.Windows.Media.BrushConverter();
                     this.lb_book1.Foreground = (Brush)bc.ConvertFromString("#bd790d");
                     this.lb_book2.Foreground = (Brush)bc.ConvertFromString("#ffffff");
@@ -675,9 +675,9 @@ namespace UCCourse
                 else if (type == Common.global.G_Licateall[2].ID)
                 {
                     if (m_type == 0)
-                        imgBibn.ImageSource = getImageSourceByString(@"img/首页4c.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/首页4c.png");
                     else
-                        imgBibn.ImageSource = getImageSourceByString(@"img/教案4c.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/教案4c.png");
                     System.Windows.Media.BrushConverter bc = new System.Windows.Media.BrushConverter();
                     this.lb_book1.Foreground = (Brush)bc.ConvertFromString("#bd790d");
                     this.lb_book2.Foreground = (Brush)bc.ConvertFromString("#bd790d");
@@ -687,9 +687,9 @@ namespace UCCourse
                 else if (type == Common.global.G_Licateall[3].ID)
                 {
                     if (m_type == 0)
-                        imgBibn.ImageSource = getImageSourceByString(@"img/首页4d.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/首页4d.png");
                     else
-                        imgBibn.ImageSource = getImageSourceByString(@"img/教案4d.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/教案4d.png");
                     System.Windows.Media.BrushConverter bc = new System.Windows.Media.BrushConverter();
                     this.lb_book1.Foreground = (Brush)bc.ConvertFromString("#bd790d");
                     this.lb_book2.Foreground = (Brush)bc.ConvertFromString("#bd790d");
@@ -699,9 +699,9 @@ namespace UCCourse
                 else
                 {
                     if (m_type == 0)
-                        imgBibn.ImageSource = getImageSourceByString(@"img/首页4a.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/首页4a.png");
                     else
-                        imgBibn.ImageSource = getImageSourceByString(@"img/教案4a.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/教案4a.png");
                     System.Windows.Media.BrushConverter bc = new System.Windows.Media.BrushConverter();
                     this.lb_book1.Foreground = (Brush)bc.ConvertFromString("#ffffff");
                     this.lb_book2.Foreground = (Brush)bc.ConvertFromString("#bd790d");
@@ -721,9 +721,9 @@ namespace UCCourse
                 if (type == Common.global.G_Licateall[0].ID)
                 {
                     if (m_type == 0)
-                        imgBibn.ImageSource = getImageSourceByString(@"img/首页3a.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/首页3a.png");
                     else
-                        imgBibn.ImageSource = getImageSourceByString(@"img/教案3a.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/教案3a.png");
                     System.Windows.Media.BrushConverter bc = new System.Windows.Media.BrushConverter();
                     this.lb_book1.Foreground = (Brush)bc.ConvertFromString("#ffffff");
                     this.lb_book2.Foreground = (Brush)bc.ConvertFromString("#bd790d");
@@ -732,9 +732,9 @@ namespace UCCourse
                 else if (type == Common.global.G_Licateall[1].ID)
                 {
                     if (m_type == 0)
-                        imgBibn.ImageSource = getImageSourceByString(@"img/首页3b.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/首页3b.png");
                     else
-                        imgBibn.ImageSource = getImageSourceByString(@"img/教案3b.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/教案3b.png");
                     System.Windows.Media.BrushConverter bc = new System.Windows.Media.BrushConverter();
                     this.lb_book1.Foreground = (Brush)bc.ConvertFromString("#bd790d");
                     this.lb_book2.Foreground = (Brush)bc.ConvertFromString("#ffffff");
@@ -743,9 +743,9 @@ namespace UCCourse
                 else if (type == Common.global.G_Licateall[2].ID)
                 {
                     if (m_type == 0)
-                        imgBibn.ImageSource = getImageSourceByString(@"img/首页3c.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/首页3c.png");
                     else
-                        imgBibn.ImageSource = getImageSourceByString(@"img/教案3c.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/教案3c.png");
                     System.Windows.Media.BrushConverter bc = new System.Windows.Media.BrushConverter();
                     this.lb_book1.Foreground = (Brush)bc.ConvertFromString("#bd790d");
                     this.lb_book2.Foreground = (Brush)bc.ConvertFromString("#bd790d");
@@ -762,9 +762,9 @@ namespace UCCourse
                 if (type == Common.global.G_Licateall[0].ID)
                 {
                     if (m_type == 0)
-                        imgBibn.ImageSource = getImageSourceByString(@"img/首页2a.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/首页2a.png");
                     else
-                        imgBibn.ImageSource = getImageSourceByString(@"img/教案2a.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/教案2a.png");
                     System.Windows.Media.BrushConverter bc = new System.Windows.Media.BrushConverter();
                     this.lb_book1.Foreground = (Brush)bc.ConvertFromString("#ffffff");
                     this.lb_book2.Foreground = (Brush)bc.ConvertFromString("#bd790d");
@@ -772,9 +772,9 @@ namespace UCCourse
                 else if (type == Common.global.G_Licateall[1].ID)
                 {
                     if (m_type == 0)
-                        imgBibn.ImageSource = getImageSourceByString(@"img/首页2b.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/首页2b.png");
                     else
-                        imgBibn.ImageSource = getImageSourceByString(@"img/教案2b.png");
+                        imgBrush.ImageSource = getImageSourceByString(@"img/教案2b.png");
                     System.Windows.Media.BrushConverter bc = new System.Windows.Media.BrushConverter();
                     this.lb_book1.Foreground = (Brush)bc.ConvertFromString("#bd790d");
                     this.lb_book2.Foreground = (Brush)bc.ConvertFromString("#ffffff");
@@ -787,14 +787,14 @@ namespace UCCourse
                 this.lb_book3.Visibility = Visibility.Collapsed;
                 this.lb_book4.Visibility = Visibility.Collapsed;
                 if (m_type == 0)
-                    imgBibn.ImageSource = getImageSourceByString(@"img/首页1a.png");
+                    imgBrush.ImageSource = getImageSourceByString(@"img/首页1a.png");
                 else
-                    imgBibn.ImageSource = getImageSourceByString(@"img/教案1a.png");
+                    imgBrush.ImageSource = getImageSourceByString(@"img/教案1a.png");
                 System.Windows.Media.BrushConverter bc = new System.Windows.Media.BrushConverter();
                 this.lb_book1.Foreground = (Brush)bc.ConvertFromString("#ffffff");
             }
-            imgBibn.Stretch = Stretch.Fill;
-            this.Background = imgBibn;
+            imgBrush.Stretch = Stretch.Fill;
+            this.Background = imgBrush;
         }
 
         /// <summary>
