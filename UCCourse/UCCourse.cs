@@ -651,7 +651,7 @@ namespace UCCourse
             // and the selected tab is drawn in white over it.
             if (Common.global.G_Licateall.Count == 4)
             {
-                //3.用分层条件块（if - else if）改变页签的背景图和标题白字
+                //改变页签的背景图和标题白字
                 //4个页签
                 this.lb_book1.Visibility = Visibility.Visible;
                 this.lb_book2.Visibility = Visibility.Visible;
