@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using Common;
 using System.ComponentModel;
-using System.Windows.Controls.Primitives;
 
 
 namespace UCMessage
