@@ -1162,10 +1162,10 @@ namespace UCMessage
         }
 
         /// <summary>
-        /// This is wired to MouseDoubleClick despite its name. The title and content are filled in
-        /// before the detail request, and the view switches to type 4 even if that request fails.
+        /// The title and content are filled in before the detail request, and the view switches to
+        /// type 4 even if that request fails.
         /// </summary>
-        private void listView2_MouseDown(object sender, MouseButtonEventArgs e)
+        private void listView2_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             if (listView2.SelectedItem != null)
             {
