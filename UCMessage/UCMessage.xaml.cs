@@ -168,7 +168,7 @@ namespace UCMessage
             set
             {
                 m_questiondata = value;
-                List<question> m_data = new List<question>();
+                List<question> data = new List<question>();
                 // With a null or empty list, listView2 is left alone and keeps whatever items it
                 // showed before.
                 if (m_questiondata != null && m_questiondata.Count > 0)
@@ -191,12 +191,12 @@ namespace UCMessage
                             m_questiondata[i].Content = PubMethod.DecodeBase64(m_questiondata[i].Content);
                         }
                         catch { }
-                        m_data.Add(m_questiondata[i]);
+                        data.Add(m_questiondata[i]);
 
                     }
 
                     this.listView2.ItemsSource = null;
-                    this.listView2.ItemsSource = m_data;
+                    this.listView2.ItemsSource = data;
                 }
                
                 
@@ -267,26 +267,26 @@ namespace UCMessage
                 //第5
                 image_suggest.Source = getImageSourceByString("img/新增反馈.png");
                 SuggestimgSet(width, heigth, 75, 45, image_suggest);
-                // xx shifts the new-feedback form fields down together. Changing it moves the
-                // labels, boxes, required-field markers and the reply indicator at once.
-                int xx=15;
+                // formOffset shifts the new-feedback form fields down together. Changing it moves
+                // the labels, boxes, required-field markers and the reply indicator at once.
+                int formOffset=15;
 
 
-                MainSuguestLableSet(width, heigth, 9, 31+xx, lb_MainSuggest1);
-                MainSuguestLableSet(width, heigth, 9, 42+xx, lb_MainSuggest2);
-                LableBiTianSet1(width, heigth, 41, 131 + xx, lb_bitian3);
-                MainSuguestLableSet(width, heigth, 9, 130+xx, lb_MainSuggest3); 
+                MainSuguestLableSet(width, heigth, 9, 31+formOffset, lb_MainSuggest1);
+                MainSuguestLableSet(width, heigth, 9, 42+formOffset, lb_MainSuggest2);
+                LableBiTianSet1(width, heigth, 41, 131 + formOffset, lb_bitian3);
+                MainSuguestLableSet(width, heigth, 9, 130+formOffset, lb_MainSuggest3); 
 
-                MainLableSet1(width, heigth, 32, 32+xx, txt_MainSuggest1);
-                MainLableSet2(width, heigth, 32, 65+xx, txt_MainSuggest);
-                MainLableSet3(width, heigth, 20, 130 + xx, txt_MainSuggest2);
+                MainLableSet1(width, heigth, 32, 32+formOffset, txt_MainSuggest1);
+                MainLableSet2(width, heigth, 32, 65+formOffset, txt_MainSuggest);
+                MainLableSet3(width, heigth, 20, 130 + formOffset, txt_MainSuggest2);
 
                 img_MainSuggest1.Source = getImageSourceByString("img/历史反馈.png");
                 img_MainSuggest2.Source = getImageSourceByString("img/提交反馈.png");
                 img_newreturn.Source = getImageSourceByString("img/历史反馈有回复.png");
                 SuggestimgSet1(width, heigth, 32, 170, img_MainSuggest1);
                 SuggestimgSet1(width, heigth, 52, 170, img_MainSuggest2);
-                NewReturnimgSet(width, heigth, 40.8, 158.2 + xx, img_newreturn);
+                NewReturnimgSet(width, heigth, 40.8, 158.2 + formOffset, img_newreturn);
 
                 image_return.Source = getImageSourceByString("img/历史反馈返回.png");
                 HistoryImgSet(width, heigth, 71, 175, image_return);
@@ -295,9 +295,9 @@ namespace UCMessage
       
 
                 TitleLableSet(width, heigth, 7, 6, lb_tag1);
-                LableBiTianSet(width, heigth, 3.5,55+xx, lb_bitian1);
+                LableBiTianSet(width, heigth, 3.5,55+formOffset, lb_bitian1);
                 TitleLableSet(width, heigth, 7, 20, lb_tag2);
-                LableBiTianSet(width, heigth, 3.5, 71.3 + xx, lb_bitian2);
+                LableBiTianSet(width, heigth, 3.5, 71.3 + formOffset, lb_bitian2);
                 txtDetailSet(width, heigth, 7, 33, txt_detail);
 
                 TitleLableSet(width, heigth, 7, 55, lb_tag3);
