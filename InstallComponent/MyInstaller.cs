@@ -33,11 +33,11 @@ namespace InstallComponent
         }
         protected void after(object sender, System.Configuration.Install.InstallEventArgs e)
         {
-            RegistryKey Path = Registry.ClassesRoot.OpenSubKey("StudyPrirerex", true);
-            if (Path != null)
+            RegistryKey key = Registry.ClassesRoot.OpenSubKey("StudyPrirerex", true);
+            if (key != null)
             {
-                string path = Path.GetValue("Path").ToString();
-                Path.Close();
+                string path = key.GetValue("Path").ToString();
+                key.Close();
                 // The stored Path value must end with a directory separator, because the script
                 // name is appended directly; for example, "C:\Course\" becomes
                 // "C:\Course\控件注册.bat".
@@ -49,11 +49,11 @@ namespace InstallComponent
         }
         protected void afterun(object sender, System.Configuration.Install.InstallEventArgs e)
         {
-            RegistryKey Path = Registry.ClassesRoot.OpenSubKey("StudyPrirerex", true);
-            if (Path != null)
+            RegistryKey key = Registry.ClassesRoot.OpenSubKey("StudyPrirerex", true);
+            if (key != null)
             {
-                string path = Path.GetValue("Path").ToString();
-                Path.Close();
+                string path = key.GetValue("Path").ToString();
+                key.Close();
                 DeleteFolder(path);
             }
         }
